@@ -63,7 +63,7 @@ namespace ServiceEVTEDOROnlinetest
                 {
                     DataRun.Log.AddErrorLog("TongBu", ex);
                 }
-                Thread.Sleep(0xea60);
+                Thread.Sleep(60000);
             }
         }
     }
