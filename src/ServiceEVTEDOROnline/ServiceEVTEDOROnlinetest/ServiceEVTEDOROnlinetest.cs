@@ -33,7 +33,7 @@ namespace ServiceEVTEDOROnlinetest
 
         protected override void OnStart(string[] args)
         {
-            this.thread = new Thread(new ThreadStart(this.TongBu));
+            this.thread = new Thread(this.TongBu);
             this.thread.Start();
         }
 
