@@ -6,8 +6,7 @@ namespace ServiceEVTEDOROnlinetest
     {
         private static void Main()
         {
-            ServiceBase[] services = new ServiceBase[] { new ServiceEVTEDOROnlinetest() };
-            ServiceBase.Run(services);
+            ServiceBase.Run(new ServiceBase[] { new ServiceEVTEDOROnlinetest() });
         }
     }
 }
